@@ -1,0 +1,7 @@
+using UnityEngine;
+
+
+public class BattleIcon{
+	public GameObject obj;
+	public float Movedist;
+}
