@@ -288,10 +288,10 @@ public class PopupEndlessBattle : MonoBehaviour
                 BanIcon.MyGrade.enabled = false;
                 BanIcon.MyLevelLabel.enabled = false;
 
-                GameObject BanMarkObj = Instantiate(Resources.Load("UI/HeroBanX")) as GameObject;
-                BanMarkObj.transform.parent = this.gameObject.transform;
-                BanMarkObj.transform.localScale = new Vector3(1f, 1f, 1);
-                BanMarkObj.transform.localPosition = new Vector3(BanColorList[i], 254, -15);
+                GameObject BanUnitMarkObj = Instantiate(Resources.Load("UI/HeroBanX")) as GameObject;
+                BanUnitMarkObj.transform.parent = this.gameObject.transform;
+                BanUnitMarkObj.transform.localScale = new Vector3(1f, 1f, 1);
+                BanUnitMarkObj.transform.localPosition = new Vector3(BanColorList[i], 254, -15);
             }
         }
     }

@@ -45,6 +45,8 @@ public class PopupEndlessRanking : MonoBehaviour {
             Awsddb = DB.Instance.AWSDDB;
             FirstStart = true;
         }
+
+        Awsddb.DdbGetEndlessTopRanker(CreateEndlessRankingList, Awsddb.DDbDefaultFail);
     }
 	
 	public void CreateEndlessRankingList()

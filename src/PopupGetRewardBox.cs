@@ -226,8 +226,8 @@ public class PopupGetRewardBox : MonoBehaviour
 				Destroy(forT.gameObject);
 			}
 			
-			// RewardIDX is not reset here. A later reuse of the popup must set it back to 0 before
-			// ShowGetRewardBox, or it will index past the new list.
+			// RewardIDX goes back to 0 so the next box shown in this popup starts from its first reward.
+			RewardIDX = 0;
 			this.gameObject.SetActive(false);
 			
 		}

@@ -1,0 +1,6 @@
+public enum BATTLEKIND
+{
+    DUNGEON = 0,
+    INFINITYBATTLE = 1,
+    PVP = 2,
+}

@@ -1,0 +1,5 @@
+public enum DEVICESTORE
+{
+    GOOGLE = 0,
+    ONESTORE = 1,
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class DeckMonster
+{
+    public HaveMonster Monster;
+    public int DeckNum;
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class DungeonDeckMonster
+{
+    public DungeonMonster Monster;
+    public int DeckNum;
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class DungeonReward
+{
+    public string RewardType;
+    public int RewardItem;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class DungeonWaveData
+{
+    public DungeonWaveDeckList DungeonWaveDeckList = new DungeonWaveDeckList();
+}

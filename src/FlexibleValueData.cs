@@ -1,0 +1,6 @@
+[System.Serializable]
+public class FlexibleValueData
+{
+    public int FlexibleCode;
+    public float FlexibleValue;
+}

@@ -1,0 +1,5 @@
+public enum NOWMENU
+{
+    NONE = 0,
+    WAVE = 1,
+}

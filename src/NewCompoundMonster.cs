@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class NewCompoundMonster : MonoBehaviour
+{
+    public yUnitIcon NewUnit;
+}

@@ -1,0 +1,5 @@
+public enum PLAYMODE
+{
+    NONE = 0,
+    CHALLENGE = 1,
+}

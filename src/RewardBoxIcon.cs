@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class RewardBoxIcon : MonoBehaviour
+{
+	public UILabel LabelRewardBoxCnt;
+	public int RewardBoxCnt;
+}

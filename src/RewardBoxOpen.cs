@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class RewardBoxOpen : MonoBehaviour
+{
+	public UISprite SpriteRewardOpenBtn;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class RewardBoxSettingMenu : MonoBehaviour
+{
+	public GameObject[] RewardBoxBtn;
+}

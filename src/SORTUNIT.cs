@@ -1,0 +1,6 @@
+public enum SORTUNIT
+{
+    GRADE = 1,
+    COST = 2,
+    LEVEL = 3,
+}

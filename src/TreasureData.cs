@@ -1,0 +1,7 @@
+[System.Serializable]
+public class TreasureData
+{
+    public int TreasureCode;
+    public string TreasureName;
+    public int AbilityCode;
+}

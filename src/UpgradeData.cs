@@ -1,0 +1,7 @@
+[System.Serializable]
+public class UpgradeData
+{
+    public string UpgradeType;
+    public int BaseAmount;
+    public int LevelAmount;
+}

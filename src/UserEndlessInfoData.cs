@@ -1,0 +1,5 @@
+[System.Serializable]
+public class UserEndlessInfoData
+{
+    public int ChallengeEndlessCode = 1;
+}

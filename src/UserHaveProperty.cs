@@ -1,0 +1,8 @@
+[System.Serializable]
+public class UserHaveProperty
+{
+    public int UserGold;
+    public int UserDiamond;
+    public int UserSoulStone;
+    public int UserTreasurePoint;
+}

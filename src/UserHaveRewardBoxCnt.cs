@@ -1,0 +1,8 @@
+[System.Serializable]
+public class UserHaveRewardBoxCnt
+{
+    public int NormalBoxCnt;
+    public int RareBoxCnt;
+    public int UniqueBoxCnt;
+    public int ArtifactBoxCnt;
+}

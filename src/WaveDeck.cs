@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+
+[System.Serializable]
+public class WaveDeck
+{
+    public List<DeckMonster> WaveList = new List<DeckMonster>();
+}

@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+
+[System.Serializable]
+public class WaveDeckList
+{
+    public List<WaveDeck> WaveDeckAll = new List<WaveDeck>();
+}

@@ -1,0 +1,4 @@
+public class jDataMng
+{
+    public bool IsDone = false;
+}
