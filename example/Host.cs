@@ -12,14 +12,17 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public static class Host
 {
-    /// <summary>Finds an object by its full path from a root ("Menu/WaveMenu"), or by a unique name or path ending.</summary>
+    /// <summary>Finds an object by its full path from a root ("Menu/WaveMenu"), or by a unique name or path ending;
+    /// "name#n" picks the n-th (from 0) of several objects of that name.</summary>
     public static GameObject Find(string path)
     {
+        int n = 0, hash = path.LastIndexOf('#');
+        if (hash > 0 && int.TryParse(path.Substring(hash + 1), out n)) path = path.Substring(0, hash);
         List<GameObject> found = new List<GameObject>();
         foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects())
             Collect(root, "", path.Trim('/'), found);
-        if (found.Count == 0) throw new ArgumentException("no object " + path);
-        return found[0];
+        if (found.Count <= n) throw new ArgumentException("no object " + path);
+        return found[n];
     }
 
     static void Collect(GameObject go, string prefix, string path, List<GameObject> found)
@@ -81,6 +84,11 @@ public static class Host
             if (c is UILabel l) sb.Append(" label=\"").Append(l.text.Replace("\n", "\\n")).Append('"').Append(l.enabled ? "" : "(hidden)");
             else if (c is UISprite s) sb.Append(" sprite=").Append(s.spriteName).Append(s.enabled ? "" : "(hidden)");
             else if (c is UIInput i) sb.Append(" input=\"").Append(i.value).Append('"');
+            else if (c is UITexture t) sb.Append(" texture=").Append(t.mainTexture == null ? "none" : "set");
+            else if (c is Renderer r && !r.enabled) sb.Append(" renderer(hidden)");
+            else if (c is AudioSource a) sb.Append(" audio=").Append(a.clip == null ? "none" : a.clip.name).Append(a.isPlaying ? " playing" : "").Append(a.loop ? " loop" : "")
+                .Append(" volume=").Append(a.volume.ToString(CultureInfo.InvariantCulture)).Append(" pitch=").Append(a.pitch.ToString(CultureInfo.InvariantCulture))
+                .Append(" oneshots=[").Append(string.Join(",", a.oneShots.ConvertAll(x => x == null ? "null" : x.name))).Append(']');
         }
         sb.Append('\n');
         foreach (Transform child in go.transform) Show(child.gameObject, depth + 1, sb);

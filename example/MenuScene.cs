@@ -49,6 +49,7 @@ public static class MenuScene
         Component[] all = menu.GetComponentsInChildren<Component>(true);
         foreach (Component c in all)
         {
+            if (!(c is MonoBehaviour)) continue;
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
                 Type ft = f.FieldType;

@@ -22,9 +22,11 @@ public static class Program
                 switch (words[0])
                 {
                     case "send":
+                        int scenes = Application.requestedLevels.Count;
                         object result = Host.Send(words[1], words[2], words.Length > 3 ? words[3] : null);
                         PlayerLoop.Step();
                         Console.WriteLine(result == null ? "ok" : "ok: " + result);
+                        for (int i = scenes; i < Application.requestedLevels.Count; i++) Console.WriteLine("The game asked for the scene " + Application.requestedLevels[i] + ".");
                         break;
                     case "type":
                         Host.Type(words[1], line.Trim().Split(' ', 3)[2]);

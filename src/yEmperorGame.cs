@@ -44,6 +44,13 @@ public class yEmperorGame : MonoBehaviour
         IsGameOver = false;
         LabelResult.text = string.Empty;
 
+        // A continued game is for the rank just reached: the unit's card shows it.
+        if (ViewRankUpCard != null)
+        {
+            ViewRankUpCard.GetComponent<ViewUnitIcon>().LabelRank.text = RankUpMonster.MonsterRank;
+            ViewRankUpCard.GetComponent<ViewUnitIcon>().SpriteRank.spriteName = COMMON.RankImgName(RankUpMonster.MonsterRank);
+        }
+
         NextRound();
     }
 

@@ -89,6 +89,10 @@ public class yUnitIcon : MonoBehaviour
             return;
         }
 
+        // A new icon's menu drops a placement or move still waiting for a socket.
+        MyManager.InputMoveSocetNum = -1;
+        MyManager.OnInputSocet(false);
+
         MyMenu.gameObject.SetActive(true);
         MyMenu.transform.position = transform.position;
         MyMenu.MyIcon = this;

@@ -1166,6 +1166,7 @@ public class yWaveSettingMenu : MonoBehaviour
             }
         }
 
+        FinallyDivideSoulStone = User.GetSoulStone(MonsterInfoData.Grade);
         User.UserHaveProperty.UserSoulStone += FinallyDivideSoulStone;
         // RemoveRestUnits destroys InputGameObj, so InputGameObj must be the icon of tmpMonster.
         RemoveRestUnits(tmpMonster);
@@ -1529,6 +1530,9 @@ public class yWaveSettingMenu : MonoBehaviour
     /// </summary>
     public void ShowPopupContinueRankUp()
     {
+        // Server User Info Update 성공시 (every branch below ends the server call)
+        User.ChangeServerState(2);
+
         string rank = SelectUseMonsterObj.GetComponent<SelectUseMonster>().SelectHaveMonsterData.MonsterRank;
         string grade = SelectUseMonsterObj.GetComponent<SelectUseMonster>().SelectMonsterData.Grade;
         bool isNoRank = false;
@@ -1577,9 +1581,6 @@ public class yWaveSettingMenu : MonoBehaviour
 
             return;
         }
-
-        // Server User Info Update 성공시
-        User.ChangeServerState(2);
 
         GameObject objPopup2 = Instantiate(Resources.Load("UI/PopupCommonNotice2")) as GameObject;
         PopupCommonNotice2 popNotice2 = objPopup2.GetComponent<PopupCommonNotice2>();
