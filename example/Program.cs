@@ -29,7 +29,7 @@ public static class Program
                         for (int i = scenes; i < Application.requestedLevels.Count; i++) Console.WriteLine("The game asked for the scene " + Application.requestedLevels[i] + ".");
                         break;
                     case "type":
-                        Host.Type(words[1], line.Trim().Split(' ', 3)[2]);
+                        Host.Type(words[1], words.Length > 2 ? line.Trim().Split(' ', 3)[2] : string.Empty);
                         Console.WriteLine("ok");
                         break;
                     case "frames":
