@@ -20,7 +20,7 @@ public static class MenuScene
         PlayerLoop.Reset();
         string here = AppContext.BaseDirectory;
         GameObject template = Prefabs.Parse(File.ReadAllLines(Path.Combine(here, "MenuScene.prefab")), "MenuScene");
-        GameObject menu = UnityEngine.Object.Instantiate(template);
+        GameObject menu = UnityEngine.Object.Instantiate(template) as GameObject;
         menu.name = "Menu";
 
         Wire(menu);

@@ -119,7 +119,6 @@ public static class Localization
             if (table == null) table = Read((Resources.Load("Localization") as TextAsset).text);
             return table;
         }
-        set { table = value; }
     }
 
     public static string Get(string key)

@@ -36,10 +36,8 @@ namespace UnityEngine
             }
             return original;
         }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
         public static void Destroy(Object obj) { if (!IsNull(obj)) PlayerLoop.pendingDestroy.Add(obj); }
-        public static void Destroy(Object obj, float t) { Destroy(obj); }
         public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) PlayerLoop.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target) { }
 

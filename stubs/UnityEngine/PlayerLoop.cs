@@ -45,7 +45,7 @@ namespace UnityEngine
 
             foreach (Coroutine c in coroutines.ToArray())
             {
-                if (!coroutines.Contains(c) || Time.frameCount < c.resumeFrame || Time.time < c.resumeAt) continue;
+                if (!coroutines.Contains(c) || Time.frameCount < c.resumeFrame) continue;
                 Advance(c);
             }
 
@@ -209,7 +209,6 @@ namespace UnityEngine
             catch (Exception) { coroutines.Remove(c); throw; }
             if (!more) { coroutines.Remove(c); return; }
             c.resumeFrame = Time.frameCount + 1;
-            c.resumeAt = c.routine.Current is WaitForSeconds w ? Time.time + w.seconds : 0f;
         }
 
         /// <summary>Calls a parameterless message such as Start or Update when the component has one.</summary>

@@ -136,7 +136,6 @@ namespace UnityEngine
             GameObject go = new GameObject(original.name);
             go.SetActive(false);
             go.layer = original.layer;
-            go.tag = original.tag;
             if (parent != null)
             {
                 go.transform.SetParent(parent, false);

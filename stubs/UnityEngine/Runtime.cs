@@ -9,10 +9,9 @@ namespace UnityEngine
 {
     public static class Debug
     {
-        /// <summary>When false, Log and LogWarning print nothing (the host's quiet mode).</summary>
+        /// <summary>When false, Log prints nothing (the host's quiet mode).</summary>
         public static bool verbose = true;
         public static void Log(object message) { if (verbose) Console.WriteLine(message); }
-        public static void LogWarning(object message) { if (verbose) Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
     }
 
@@ -41,7 +40,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { values[key] = value; }
         public static void SetFloat(string key, float value) { values[key] = value; }
         public static void SetString(string key, string value) { values[key] = value; }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void DeleteAll() { values.Clear(); }
         /// <summary>The raw stored values, for the host and the tests to inspect.</summary>
         public static IEnumerable<KeyValuePair<string, object>> All { get { return values; } }
@@ -49,7 +47,7 @@ namespace UnityEngine
 
     public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
 
-    public class AsyncOperation : YieldInstruction { public bool isDone = true; }
+    public class AsyncOperation { }
 
     public static class Application
     {
@@ -76,5 +74,5 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
-    public class Selectable : Behaviour { public bool interactable = true; }
+    public class Selectable : Behaviour { }
 }

@@ -72,8 +72,6 @@ namespace UnityEngine
 
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-        public int GetSiblingIndex() { return parentTransform == null ? PlayerLoop.roots.IndexOf(this) : parentTransform.children.IndexOf(this); }
         public void SetSiblingIndex(int index)
         {
             List<Transform> list = parentTransform == null ? PlayerLoop.roots : parentTransform.children;
