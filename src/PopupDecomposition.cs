@@ -1,27 +1,7 @@
 using UnityEngine;
 
-public class PopupDecomposition : MonoBehaviour
+/// <summary>The breakdown question: a yes/no popup that also shows the soul-stone range.</summary>
+public class PopupDecomposition : PopupCommonNotice2
 {
-    public UILabel LabelName;
-    public UILabel LabelDescript;
     public UILabel LabelSoulStoneNum;
-
-    public System.Action YesFunc;
-    public System.Action NoFunc;
-
-    public void ClickYes()
-    {
-        if (YesFunc != null)
-            YesFunc();
-
-        Destroy(gameObject);
-    }
-
-    public void ClickNo()
-    {
-        if (NoFunc != null)
-            NoFunc();
-
-        Destroy(gameObject);
-    }
 }

@@ -2,7 +2,6 @@ using UnityEngine;
 
 public class yTopmenuPanel : MonoBehaviour
 {
-    public int CurrentIndex = 0;
     public float MenuWidth = 720f;
     public yWaveSettingMenu WaveManager;
 
@@ -14,7 +13,6 @@ public class yTopmenuPanel : MonoBehaviour
     // Slides the top menu strip so the menu at index is in view; index 1 is the deck screen.
     public void MenuSetPosition(int index)
     {
-        CurrentIndex = index;
         transform.localPosition = new Vector3(-MenuWidth * index, transform.localPosition.y, transform.localPosition.z);
         WaveManager.IsFocus = index == 1;
     }
