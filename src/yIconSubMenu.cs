@@ -9,18 +9,27 @@ public class yIconSubMenu : MonoBehaviour
     // Inventory icon: the sockets wait for a click, which places the unit (UnitSocat.OnAddWaveDeck).
     public void OnUse()
     {
+        if (MyIcon.MenuType != SUBMENUTYPE.USE)
+            return;
+
         MyIcon.MyManager.OnWaveInputState(MyIcon.MyData, MyIcon.HaveMonsterData, true, false);
     }
 
     // Deck icon: the sockets wait for a click, which moves or swaps the unit there.
     public void OnMove()
     {
+        if (MyIcon.MenuType != SUBMENUTYPE.REMOVE)
+            return;
+
         MyIcon.MyManager.InputMoveSocetNum = MyIcon.Owner;
         MyIcon.MyManager.OnWaveInputState(MyIcon.MyData, MyIcon.HaveMonsterData, true, false);
     }
 
     public void OnRemove()
     {
+        if (MyIcon.MenuType != SUBMENUTYPE.REMOVE)
+            return;
+
         MyIcon.MyManager.OnRemoveWave(DB.Instance.USER.UserCurrentSettingWaveNum, MyIcon.Owner);
 
         gameObject.SetActive(false);

@@ -68,6 +68,15 @@ public class DeckTests
         Scene.Start();
         yWaveSettingMenu wave = Scene.Wave;
         Assert.Equal("9 / 40", wave.CostViewer.text);
+
+        // The submenu offers only its icon's actions: a deck unit is not used again, an inventory unit not removed.
+        Click("Socet0/Defender", "MenuClick");
+        Click("IconSubMenu", "OnUse");
+        Assert.False(wave.UnitSocetList[9].GetComponent<UnitSocat>().IsInputReady);
+        Inv("9").MenuClick();
+        Click("IconSubMenu", "OnRemove");
+        Assert.Equal("9 / 40", wave.CostViewer.text);
+        Assert.NotNull(Inv("9"));
         Assert.Equal("ui_icon_eb", Inv("5").IndeckTicker1.GetComponent<UISprite>().spriteName);
         Assert.False(Inv("9").IndeckTicker1.activeSelf);
 
