@@ -58,6 +58,7 @@ public static class Host
         if (type == typeof(GameObject)) return Find(arg);
         if (typeof(Component).IsAssignableFrom(type)) return Find(arg).GetComponent(type);
         if (type.IsEnum) return Enum.Parse(type, arg);
+        if (type.IsClass && type.Assembly == typeof(DB).Assembly) return LitJson.JsonMapper.ToObject(arg, type);
         return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
     }
 
