@@ -35,6 +35,10 @@ public class PopupEndlessBattle : MonoBehaviour
 
     // 금지 시스템 팝업 오픈
     public UISprite SpriteBanOn;
+
+    // Reward and ban icons made by the last SetUserEndlessRankingInfo, removed by the next one.
+    public List<GameObject> ShownIconList = new List<GameObject>();
+
     // Use this for initialization
     void Start () {
 	
@@ -57,6 +61,12 @@ public class PopupEndlessBattle : MonoBehaviour
             Awsddb = DB.Instance.AWSDDB;
             FirstStart = true;
         }
+
+        foreach (GameObject OldIcon in ShownIconList)
+        {
+            Destroy(OldIcon);
+        }
+        ShownIconList.Clear();
 
         // The level shown and used for cost, rewards and bans all come from ChallengeEndlessCode
         // through GetUserEndlessBattleLevel; GoInfinityBattleScene repeats the same lookup, so the
@@ -208,6 +218,7 @@ public class PopupEndlessBattle : MonoBehaviour
             RewardIconList[0].transform.localPosition += new Vector3(-170, 0, 0);
             RewardIconList[2].transform.localPosition += new Vector3(170, 0, 0);
         }
+        ShownIconList.AddRange(RewardIconList);
 
         // The ban list is tied to the FCode for this level, not to the level number itself.
         int FCode = User.GetMissionFCode(MissionLevel);
@@ -269,6 +280,8 @@ public class PopupEndlessBattle : MonoBehaviour
                     BanMarkObj.transform.parent = this.gameObject.transform;
                     BanMarkObj.transform.localScale = new Vector3(1f, 1f, 1);
                     BanMarkObj.transform.localPosition = new Vector3(BanColorList[i], 254, -15);
+                    ShownIconList.Add(BanGradeObj);
+                    ShownIconList.Add(BanMarkObj);
                     continue;
                 }
 
@@ -292,6 +305,8 @@ public class PopupEndlessBattle : MonoBehaviour
                 BanUnitMarkObj.transform.parent = this.gameObject.transform;
                 BanUnitMarkObj.transform.localScale = new Vector3(1f, 1f, 1);
                 BanUnitMarkObj.transform.localPosition = new Vector3(BanColorList[i], 254, -15);
+                ShownIconList.Add(BanObj);
+                ShownIconList.Add(BanUnitMarkObj);
             }
         }
     }

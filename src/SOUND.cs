@@ -32,9 +32,10 @@ public class SOUND : MonoBehaviour {
         {
             instance = GetComponent<SOUND>();
         }
-        else
+        else if (instance != this)
         {
             Destroy(this.gameObject);
+            return;
         }
 
         DontDestroyOnLoad(gameObject);
@@ -52,13 +53,12 @@ public class SOUND : MonoBehaviour {
                 if (gobj != null)
                 {
                     SoundPlayer = gobj.GetComponent<AudioSource>();
-                    Init();
                 }
                 if (null == SoundPlayer)
                 {
                     SoundPlayer = this.gameObject.AddComponent<AudioSource>();
-                    Init();
                 }
+                Init();
             }
             return SoundPlayer;
         }
@@ -235,7 +235,8 @@ public class SOUND : MonoBehaviour {
         SOUNDPLAYER.pitch = TempPitch;
         SOUNDPLAYER.loop = true;
 
-        SOUNDPLAYER.PlayOneShot( EffSound );
+        SOUNDPLAYER.clip = EffSound;
+        SOUNDPLAYER.Play();
     }
     //-----------------------------------------------------------------------------
     public void OneShotVoice(params string[] strName)

@@ -47,6 +47,7 @@ public class TestReward : MonoBehaviour
 	void OnEnable()
 	{
 		MyStep = 0;
+		CurrentTime = 0;
 		Speed = OrgSpeed;
 		SpeedAccel = OrgSpeedAccel;
 		
@@ -70,6 +71,14 @@ public class TestReward : MonoBehaviour
 		
 		LabelRewardType.gameObject.SetActive(false);
 		LabelReward.gameObject.SetActive(false);
+	}
+
+	// A sequence cut short leaves the labels lifted: they go back to their layout positions, so
+	// the next OnEnable captures those.
+	void OnDisable()
+	{
+		LabelRewardType.transform.localPosition = TargetPosition[0];
+		LabelReward.transform.localPosition = TargetPosition[1];
 	}
 
 	// Update is called once per frame

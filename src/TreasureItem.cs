@@ -207,8 +207,8 @@ public class TreasureItem : MonoBehaviour
 		string TheNumber = jAssetBundleMng.MngTreasureAbilityData.GetTreasureEffect(ItemTreasureData.TreasureName).ToString("N2");
 		LabelTreasureAmount.text = TheNumber;
 		
-		// The price label is refreshed only below level 100.
-		if(User.GetUserTreasureLv(TreasureCode) < 100 )
+		// The price label is refreshed below level 100, and at any level for a treasure with no cap.
+		if(MaxLevel == -1 || User.GetUserTreasureLv(TreasureCode) < 100 )
 		{
 			LabelBtnTreasure.text =  jAssetBundleMng.MngTreasureAbilityData.GetTreasurePrice(ItemTreasureData.TreasureName).ToString();
 		}

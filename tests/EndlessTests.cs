@@ -39,6 +39,15 @@ public class EndlessTests
         Assert.Equal(2, marks.Count);
         Assert.Equal(new Vector3(-190, 294, -15), bans[1].localPosition);
         Assert.Equal(new Vector3(-155, 254, -15), marks[1].localPosition);
+
+        // Shown again at level 10: only that level's icons stand.
+        Scene.User.UserEndlessInfoData.ChallengeEndlessCode = 451;
+        Host.Send("PopupEndlessBattle", "SetUserEndlessRankingInfo");
+        PlayerLoop.Step();
+        Assert.Single(Made(panel, "PropertyReward"));
+        Assert.Single(Made(panel, "RewardUnitIcon"));
+        Assert.Equal(2, Made(panel, "DungeonUnitIcon").Count);
+        Assert.Equal(2, Made(panel, "HeroBanX").Count);
     }
 
     [Fact]

@@ -51,8 +51,33 @@ public class MiscTests
         SOUND.Instance.OneShotSound(next, 1.5f);
         Assert.True(Effects.pitch == 1.5f && !Effects.loop);
         SOUND.Instance.LoopSound(first);
-        Assert.True(Effects.pitch == 1f && Effects.loop);
-        Assert.Equal(new[] { next, first }, Effects.oneShots);
+        Assert.True(Effects.pitch == 1f && Effects.loop && Effects.isPlaying && Effects.clip == first);
+        Assert.Equal(new[] { next }, Effects.oneShots);
+    }
+
+    class ReadsSoundInAwake : MonoBehaviour { void Awake() { Assert.NotNull(SOUND.Instance); } }
+
+    [Fact]
+    public void SoundManagerMakesItsOwnSourceAndKeepsItselfWhenReadEarly()
+    {
+        Scene.Start();
+        // A Camera with no audio source: the manager plays effects from a source of its own.
+        Object.DestroyImmediate(SOUND.Instance.gameObject);
+        Object.DestroyImmediate(Effects);
+        SOUND.Instance.OneShotSound(AudioClip.Create("Hit", 1, 1, 44100, false));
+        Assert.Equal("Hit", SOUND.Instance.GetComponent<AudioSource>().oneShots[0].name);
+
+        // Another script's Awake reads SOUND.Instance before the manager's own Awake has run.
+        Object.DestroyImmediate(SOUND.Instance.gameObject);
+        GameObject early = new GameObject("EarlySound");
+        early.SetActive(false);
+        early.AddComponent<ReadsSoundInAwake>();
+        SOUND sound = early.AddComponent<SOUND>();
+        sound.MusicPlayer = early.AddComponent<AudioSource>();
+        early.SetActive(true);
+        PlayerLoop.Step();
+        Assert.True(sound != null);
+        Assert.Same(sound, SOUND.Instance);
     }
 
     [Fact]
@@ -102,6 +127,13 @@ public class MiscTests
         Host.Send("TestReward", "SetActive", "True");
         Assert.False(type.gameObject.activeSelf || amount.gameObject.activeSelf);
         Assert.Equal(55f, type.localPosition.y);
+
+        // Closed and opened again during the wait: the labels are lifted from their layout spots.
+        PlayerLoop.Step(30);
+        Host.Send("TestReward", "SetActive", "False");
+        Host.Send("TestReward", "SetActive", "True");
+        Assert.Equal(55f, type.localPosition.y);
+        Assert.Equal(-5f, amount.localPosition.y);
 
         PlayerLoop.Step(58);
         Assert.False(type.gameObject.activeSelf);
