@@ -170,17 +170,16 @@ public class yWaveSettingMenu : MonoBehaviour
         // GetInt returns 0 when the key is missing, so on first use the deck shown is index 0.
         User.UserCurrentSettingWaveNum = PlayerPrefs.GetInt("LAST_SET_WAVE");
 
-        // Defaults to 1, the grade sort. Any stored value other than 1 or 2 selects the level
-        // sort. These literals must stay in step with the SORTUNIT values that SortRestUnits
-        // writes to the same key.
-        CurrentUnitSort = PlayerPrefs.GetInt("LAST_SET_SORT", 1);
+        // Defaults to the grade sort. Any stored value other than GRADE or COST selects the level
+        // sort; SortRestUnits writes the same SORTUNIT values to this key.
+        CurrentUnitSort = PlayerPrefs.GetInt("LAST_SET_SORT", (int)SORTUNIT.GRADE);
 
-        if(CurrentUnitSort == 1)
+        if(CurrentUnitSort == (int)SORTUNIT.GRADE)
         {
             LabelSortUnit.text = "GRADE";
             UnitInventoryGrid.onCustomSort = SortRestUnitsByGrade;
         }
-        else if(CurrentUnitSort == 2)
+        else if(CurrentUnitSort == (int)SORTUNIT.COST)
         {
             LabelSortUnit.text = "COST";
             UnitInventoryGrid.onCustomSort = SortRestUnitsByCost;
@@ -1782,7 +1781,7 @@ public class yWaveSettingMenu : MonoBehaviour
                 User.UserHaveProperty.UserGold -= jAssetBundleMng.MngUgradeData.GetConsumptionAmount(MonsterInfoData.Grade + "Gold", InputGameObj.GetComponent<yUnitIcon>().HaveMonsterData.MonsterLv - 1);
 
                 // Only the level sort depends on the value just changed.
-                if (CurrentUnitSort == 3)
+                if (CurrentUnitSort == (int)SORTUNIT.LEVEL)
                     UnitInventoryGrid.Reposition();
 
                 yPlayerPrefs.SetString("ChangeDeck", jJSON.ToJSON<WaveDeckList>(User.UserWaveDeckList), "fendenor_playerprefs_battleking");
