@@ -224,8 +224,7 @@ public class PopupEndlessBattle : MonoBehaviour
         int FCode = User.GetMissionFCode(MissionLevel);
 
         // 금지를 가지고 있는 가져올 클래스
-        List<int> BanList = new List<int>();
-        BanList = jAssetBundleMng.MngInfinityWaveData.Get(FCode).InfinityWaveBan.BanCodeList;
+        List<int> BanList = jAssetBundleMng.MngInfinityWaveData.Get(FCode).InfinityWaveBan.BanCodeList;
 
         // 금지 표시를 할 수 있는 스프라이트의 포지션
         List<float> BanPositionList = new List<float>();
@@ -323,19 +322,15 @@ public class PopupEndlessBattle : MonoBehaviour
         int FCode = User.GetMissionFCode(MissionLevel);
 
         // 금지된 몬스터들의 셋팅을 가져올 클래스
-        List<int> BanList = new List<int>();
-        BanList = jAssetBundleMng.MngInfinityWaveData.Get(FCode).InfinityWaveBan.BanCodeList;
+        List<int> BanList = jAssetBundleMng.MngInfinityWaveData.Get(FCode).InfinityWaveBan.BanCodeList;
 
         bool AbleStart = true;
 
         // 덱에 배치된 몬스터 수 검사
         for (int i = 0; i < User.UserWaveDeckList.WaveDeckAll[1].WaveList.Count; i++)
         {
-            //몬스터 객체생성
-            HaveMonster TempMonster = new HaveMonster();
-
             //가마 몬스터에 덱 파티 1번 몬스터 넣기
-            TempMonster = User.UserWaveDeckList.WaveDeckAll[1].WaveList[i].Monster;
+            HaveMonster TempMonster = User.UserWaveDeckList.WaveDeckAll[1].WaveList[i].Monster;
 
             MonsterData HaveMonsterData = jAssetBundleMng.MngMonsterData.Get(TempMonster.MonsterCode);
 
@@ -386,11 +381,8 @@ public class PopupEndlessBattle : MonoBehaviour
 
                     for (int j = 0; j < User.UserWaveDeckList.WaveDeckAll[1].WaveList.Count; j++)
                     {
-                        //몬스터 객체생성
-                        HaveMonster TempMonster = new HaveMonster();
-
                         //가마 몬스터에 덱 파티 1번 몬스터 넣기
-                        TempMonster = User.UserWaveDeckList.WaveDeckAll[1].WaveList[j].Monster;
+                        HaveMonster TempMonster = User.UserWaveDeckList.WaveDeckAll[1].WaveList[j].Monster;
 
                         MonsterData HaveMonsterData = jAssetBundleMng.MngMonsterData.Get(TempMonster.MonsterCode);
 
@@ -408,11 +400,8 @@ public class PopupEndlessBattle : MonoBehaviour
                 {
                     for (int j = 0; j < User.UserWaveDeckList.WaveDeckAll[1].WaveList.Count; j++)
                     {
-                        //몬스터 객체생성
-                        HaveMonster TempMonster = new HaveMonster();
-
                         //가마 몬스터에 덱 파티 1번 몬스터 넣기
-                        TempMonster = User.UserWaveDeckList.WaveDeckAll[1].WaveList[j].Monster;
+                        HaveMonster TempMonster = User.UserWaveDeckList.WaveDeckAll[1].WaveList[j].Monster;
 
                         MonsterData HaveMonsterData = jAssetBundleMng.MngMonsterData.Get(TempMonster.MonsterCode);
 

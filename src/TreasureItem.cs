@@ -204,8 +204,7 @@ public class TreasureItem : MonoBehaviour
 			break;
 		}
 		
-		string TheNumber = jAssetBundleMng.MngTreasureAbilityData.GetTreasureEffect(ItemTreasureData.TreasureName).ToString("N2");
-		LabelTreasureAmount.text = TheNumber;
+		LabelTreasureAmount.text = jAssetBundleMng.MngTreasureAbilityData.GetTreasureEffect(ItemTreasureData.TreasureName).ToString("N2");
 		
 		// The price label is refreshed below level 100, and at any level for a treasure with no cap.
 		if(MaxLevel == -1 || User.GetUserTreasureLv(TreasureCode) < 100 )
