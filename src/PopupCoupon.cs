@@ -190,25 +190,25 @@ public class PopupCoupon : MonoBehaviour
         InputCouponNum.value = string.Empty;
         LabelCouponNum.text = Localization.dictionary["InputCoupon"][User.UserLenguage];
 
-        var sFail2 = string.Empty;
+        var sFailMessage = string.Empty;
 
         if (sFail == "NoCoupon")
         {
-            sFail2 = Localization.dictionary["CouponFail"][User.UserLenguage];
+            sFailMessage = Localization.dictionary["CouponFail"][User.UserLenguage];
         }
         else if (sFail == "UsedCoupon")
         {
-            sFail2 = Localization.dictionary["CouponFail2"][User.UserLenguage];
+            sFailMessage = Localization.dictionary["CouponFail2"][User.UserLenguage];
         }
         else
         {
-            sFail2 = "Error";
+            sFailMessage = "Error";
         }
 
         var tempObj = Instantiate(Resources.Load("UI/PopupCommonNotice")) as GameObject;
         var tempScript = tempObj.GetComponent<PopupCommonNotice>();
         tempScript.LabelName.text = Localization.dictionary["NOTICE"][User.UserLenguage];
-        tempScript.LabelDescript.text = sFail2;
+        tempScript.LabelDescript.text = sFailMessage;
         tempObj.transform.parent = GameObject.Find("Crft").transform;
         tempObj.transform.localScale = Vector3.one;
         tempObj.transform.localPosition = new Vector3(0, 0, -300);
@@ -248,12 +248,12 @@ public class PopupCoupon : MonoBehaviour
             }
         }
 
-        var cnt00 = 0;
+        var dashCnt = 0;
         for (var i = 0; i < tempUseCouponText.Length; i++)
         {
             if (tempUseCouponText[i] == '-')
             {
-                cnt00++;
+                dashCnt++;
             }
         }
 
@@ -262,7 +262,7 @@ public class PopupCoupon : MonoBehaviour
         var tempText3 = string.Empty;
         var tempText4 = string.Empty;
 
-        if (totalCnt >= 16 && cnt00 == 0)
+        if (totalCnt >= 16 && dashCnt == 0)
         {
             if (tempUseCouponText.Length >= 4)
             {
